@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class GameConstant : MonoBehaviour {
+	public static bool soomlaInit=false;
+}
