@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class PauseMenuScript : MonoBehaviour {
+	public static bool isGamePaused;
+}
