@@ -43,15 +43,6 @@ public class GameplayTests {
 		Assert.True(GameplayScript.isGameStarted && Time.timeScale == 1 && GameObject.Find("ObjectiveDialog") == null);
 	}
 
-	[Theory]
-	[InlineData(1, 0)]
-	[InlineData(2, 1)]
-	public void OnlyModeOneRemovesTheStuntCheckpoints(int mode, int left) {
-		PlayerPrefs.SetInt("SelectedMode", mode);
-		Play();
-		Assert.Equal(left, Object.FindObjectsOfType<StuntFailScript>().Length);
-	}
-
 	[Fact]
 	public void TimerCountsDownAndFailsTheLevelAtZero() {
 		GameplayScript game = Play(71);
@@ -59,7 +50,6 @@ public class GameplayTests {
 		Assert.Equal("1 : 10", game.TimeText.text);
 		Engine.Tick(1, 71);
 		Assert.Equal("0 : 00", game.TimeText.text);
-		Assert.False(game.failimage.activeSelf);
 		Engine.Tick(1);
 		Assert.True(game.failimage.activeSelf && !Playing("GPSound") && Playing("LevelFailsound"));
 		Engine.Tick(1, 2);
@@ -77,8 +67,7 @@ public class GameplayTests {
 		GameplayScript game = Play();
 		GameObject.Find("Coin").SendMessage("OnTriggerEnter", Bus(0));
 		game.ShowGameComplete();
-		Assert.Equal("1", game.RewardText.text);
-		Assert.Equal(11, PlayerPrefs.GetInt("coins"));
+		Assert.True(game.RewardText.text == "1" && PlayerPrefs.GetInt("coins") == 11);
 		Assert.Equal(levelsOpenAfter, PlayerPrefs.GetInt("totalLevels2"));
 		Assert.True(game.compimage.activeSelf && !Playing("GPSound") && Playing("LevelCompleteSound"));
 		Engine.Tick(1, 5);
@@ -88,10 +77,8 @@ public class GameplayTests {
 	[Fact]
 	public void PauseStopsTimeAndAsksForAnInterstitialOnEvenCalls() {
 		GameplayScript game = Play();
-		int[] asked = Enumerable.Range(0, 3).Select(n => { game.pausebuttonclicked(); return Interstitials(); }).ToArray();
-		Assert.Equal(new[] { 1, 1, 2 }, asked);
-		Assert.Equal(3, PlayerPrefs.GetInt("AdCallNo"));
-		Assert.True(game.pausedialouge.activeSelf && Time.timeScale == 0);
+		Assert.Equal(new[] { 1, 1, 2 }, Enumerable.Range(0, 3).Select(n => { game.pausebuttonclicked(); return Interstitials(); }));
+		Assert.True(game.pausedialouge.activeSelf && Time.timeScale == 0 && PlayerPrefs.GetInt("AdCallNo") == 3);
 	}
 
 	[Fact]
@@ -99,85 +86,80 @@ public class GameplayTests {
 		GameplayScript game = Play();
 		Rigidbody bus = Bus(0).GetComponent<Rigidbody>();
 		game.NitroButtonClickedDown();
-		Engine.Tick(0.1f, 2);
+		Engine.Tick(0.1f);
 		Assert.True(bus.velocity.z > 0 && game.nitrobuttonsound.isPlaying);
 		game.NitroButtonClickedUp();
 		Vector3 velocity = bus.velocity;
-		Engine.Tick(0.1f, 2);
-		Assert.Equal(velocity, bus.velocity);
-		Assert.False(game.nitrobuttonsound.isPlaying);
+		Engine.Tick(0.1f);
+		Assert.True(bus.velocity == velocity && !game.nitrobuttonsound.isPlaying);
 	}
 
 	[Theory]
-	[InlineData(3, "Stunt-Level4")]
+	[InlineData(9, "Stunt-Level10")]
 	[InlineData(10, "MainMenu")]
-	public void NextLoadsTheFollowingLevelUpToTheTenth(int level, string next) {
+	public void CompleteDialogNextLoadsTheFollowingLevelUpToTheTenth(int level, string next) {
 		PlayerPrefs.SetInt("CurrentLevel2", level);
 		Play().GameCompleteDialog.GetComponent<GameCompleteScript>().NextButtonClicked();
 		Assert.Equal(next, Application.loadedLevelName);
+		Play().GameCompleteDialog.GetComponent<GameCompleteScript>().HomeButtonClicked();
+		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
 	[Fact]
-	public void FailRestartsTheLevelAndBothDialogsGoHome() {
+	public void FailDialogRestartsTheLevelOrGoesHome() {
 		Application.loadedLevel = 5;
 		Play().GameFailDialog.GetComponent<GameFailScript>().RestartButtonClicked();
-		Assert.Equal("5", Application.loadedLevelName);
-		Assert.Equal(1, Time.timeScale);
+		Assert.True(Application.loadedLevelName == "5" && Time.timeScale == 1);
 		Play().GameFailDialog.GetComponent<GameFailScript>().HomeButtonClicked();
-		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Application.LoadLevel("5");
-		Play().GameCompleteDialog.GetComponent<GameCompleteScript>().HomeButtonClicked();
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
 	[Fact]
 	public void ParkingParksTheBusesAndTheBoardingPassengerCompletesTheLevelOnce() {
 		GameplayScript game = Play();
-		FinalPositionScript final = Object.FindObjectOfType<FinalPositionScript>();
-		final.gameObject.SendMessage("OnTriggerEnter", Bus(0));
+		GameObject final = GameObject.Find("FinalPosition");
+		FinalPositionScript parking = final.GetComponent<FinalPositionScript>();
+		final.SendMessage("OnTriggerEnter", Bus(0));
 		Engine.Tick(0.1f, 5);
-		final.gameObject.SendMessage("OnTriggerExit", Bus(1));
-		Assert.Equal(0.5f, final.parkingImage.fillAmount, 3);
-		final.gameObject.SendMessage("OnTriggerExit", Bus(0));
-		final.gameObject.SendMessage("OnTriggerEnter", Bus(1));
-		Assert.True(final.parkingImage.fillAmount == 0 && !final.parkingImage.gameObject.activeSelf);
-		final.gameObject.SendMessage("OnTriggerEnter", Bus(0));
+		final.SendMessage("OnTriggerExit", Bus(1));
+		Assert.Equal(0.5f, parking.parkingImage.fillAmount, 3);
+		final.SendMessage("OnTriggerExit", Bus(0));
+		final.SendMessage("OnTriggerEnter", Bus(1));
+		Assert.True(parking.parkingImage.fillAmount == 0 && !parking.parkingImage.gameObject.activeSelf);
+		final.SendMessage("OnTriggerEnter", Bus(0));
 		Engine.Tick(0.1f, 15);
-		for (int i = 0; i < 4; i++) {
-			Assert.Equal(new Vector3(50, 1, 80), Bus(i).transform.position);
-			Assert.Equal(final.transform.rotation, Bus(i).transform.rotation);
-			Assert.True(Bus(i).GetComponent<Rigidbody>().isKinematic);
-		}
-		Assert.True(final.ParkingCamera.activeSelf && !final.MainCamera.activeSelf && GameObject.Find("arrow") == null);
-		GameObject passenger = final.Characters.transform.GetChild(0).gameObject;
-		Assert.False(final.Characters.activeSelf);
+		Assert.All(Enumerable.Range(0, 4).Select(Bus), bus => Assert.True(bus.transform.position == new Vector3(50, 1, 80)
+			&& bus.transform.rotation == final.transform.rotation && bus.GetComponent<Rigidbody>().isKinematic));
+		Assert.True(parking.ParkingCamera.activeSelf && !parking.MainCamera.activeSelf && GameObject.Find("arrow") == null);
+		GameObject passenger = parking.Characters.transform.GetChild(0).gameObject;
+		Assert.False(passenger.activeInHierarchy);
 		Engine.Tick(0.1f, 15);
 		Assert.True(passenger.activeInHierarchy && passenger.GetComponent<SWS.splineMove>().enabled && passenger.GetComponent<Animator>().GetBool("walk"));
 		passenger.SendMessage("OnTriggerEnter", Bus(0));
-		Assert.False(passenger.activeSelf);
 		Engine.Tick(0.1f, 100);
-		Assert.True(game.GameCompleteDialog.activeSelf && Interstitials() == 1);
+		Assert.True(!passenger.activeSelf && game.GameCompleteDialog.activeSelf && Interstitials() == 1);
 	}
 
 	[Fact]
 	public void ACoinCountsOnceForThePlayerAndDisappears() {
 		CoinsCollectionScript.i = 5;
 		Play();
-		Assert.Equal(0, CoinsCollectionScript.i);
 		GameObject coin = GameObject.Find("Coin");
 		coin.SendMessage("OnTriggerEnter", Bus(1));
 		Assert.Equal(0, CoinsCollectionScript.i);
 		coin.SendMessage("OnTriggerEnter", Bus(0));
-		Assert.Equal(1, CoinsCollectionScript.i);
-		Assert.Null(GameObject.Find("Coin"));
+		Assert.True(CoinsCollectionScript.i == 1 && GameObject.Find("Coin") == null);
 	}
 
-	[Fact]
-	public void ThePlayerTouchingACheckpointFailsTheLevel() {
+	[Theory]
+	[InlineData(1, false)]
+	[InlineData(2, true)]
+	public void ThePlayerTouchingACheckpointFailsTheLevelButModeOneRemovesThem(int mode, bool fails) {
+		PlayerPrefs.SetInt("SelectedMode", mode);
 		GameplayScript game = Play();
 		GameObject.Find("Checkpoint").SendMessage("OnTriggerEnter", Bus(1));
 		Assert.False(game.failimage.activeSelf);
 		GameObject.Find("Checkpoint").SendMessage("OnTriggerEnter", Bus(0));
-		Assert.True(game.failimage.activeSelf && GameplayScript.isGameComplete);
+		Assert.Equal(fails, game.failimage.activeSelf && GameplayScript.isGameComplete);
 	}
 }

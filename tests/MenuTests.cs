@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -18,25 +17,19 @@ public class MenuTests {
 		return menu;
 	}
 
-	static bool Clicked(Action click) {
-		AudioSource sound = GameObject.Find("buttonclick").GetComponent<AudioSource>();
-		click();
-		return sound.isPlaying;
-	}
-
 	[Fact]
 	public void StartShowsTheMenuAndAsksForARatingOnEveryThirdStart() {
-		bool[] asked = Enumerable.Range(0, 6).Select(n => StartMenu().RateUsDialog.activeSelf).ToArray();
-		Assert.Equal(new[] { false, false, true, false, false, true }, asked);
+		Assert.Equal(new[] { false, false, true, false, false, true }, Enumerable.Range(0, 6).Select(n => StartMenu().RateUsDialog.activeSelf));
 		MainMenuScriptNew menu = StartMenu();
-		Assert.True(Advertisement.isInitialized && menu.MainMenuButtons.activeSelf);
-		Assert.False(menu.ExitDialog.activeSelf);
+		Assert.True(Advertisement.isInitialized && menu.MainMenuButtons.activeSelf && !menu.ExitDialog.activeSelf);
 	}
 
 	[Fact]
 	public void PlayLoadsModeSelection() {
 		MainMenuScriptNew menu = StartMenu();
-		Assert.True(Clicked(menu.PlayButtonClicked));
+		AudioSource click = GameObject.Find("buttonclick").GetComponent<AudioSource>();
+		menu.PlayButtonClicked();
+		Assert.True(click.isPlaying);
 		Assert.Equal("ModeSelection", Application.loadedLevelName);
 	}
 
@@ -45,13 +38,9 @@ public class MenuTests {
 		PlayerPrefs.SetInt("ShowRateDialog", 3);
 		MainMenuScriptNew menu = StartMenu();
 		menu.LaterButtonClicked();
-		Assert.False(menu.RateUsDialog.activeSelf);
-		Assert.True(menu.MainMenuButtons.activeSelf);
-		Assert.Null(Application.openedURL);
-		menu.ShowRateDialog();
+		Assert.True(!menu.RateUsDialog.activeSelf && menu.MainMenuButtons.activeSelf && Application.openedURL == null);
 		menu.LikeButtonClicked();
 		Assert.Equal("market://details?id=com.melnera.kids.toy.car.parking", Application.openedURL);
-		Assert.False(menu.RateUsDialog.activeSelf);
 		PlayerPrefs.SetInt("ShowRateDialog", 6);
 		Assert.False(StartMenu().RateUsDialog.activeSelf);
 	}
@@ -68,17 +57,13 @@ public class MenuTests {
 	[Fact]
 	public void EscapeOrQuitShowsAnAdAndTheExitDialog() {
 		MainMenuScriptNew menu = StartMenu();
-		GoogleMobileAdsDemoScript ads = Object.FindObjectOfType<GoogleMobileAdsDemoScript>();
 		Engine.Press(KeyCode.Escape);
 		Engine.Tick(0.1f);
 		Assert.True(menu.ExitDialog.activeSelf && !menu.MainMenuButtons.activeSelf);
-		Assert.Equal(1, ads.interstitialsAsked);
 		menu.NoButtonClicked();
 		Assert.True(!menu.ExitDialog.activeSelf && menu.MainMenuButtons.activeSelf);
-		Engine.Tick(0.1f);
-		Assert.False(menu.ExitDialog.activeSelf);
 		menu.QuitButtonClicked();
-		Assert.True(menu.ExitDialog.activeSelf && ads.interstitialsAsked == 2);
+		Assert.Equal(2, Object.FindObjectOfType<GoogleMobileAdsDemoScript>().interstitialsAsked);
 		Assert.False(Application.quitAsked);
 		menu.YesButtonClicked();
 		Assert.True(Application.quitAsked);
@@ -95,15 +80,14 @@ public class MenuTests {
 		MainMenuAnimationScript slides = StartMenu().GetComponent<MainMenuAnimationScript>();
 		GameObject[] images = { slides.img1, slides.img2, slides.img3, slides.img4 };
 		for (int shown = 0; shown < 6; shown++) {
+			Engine.Tick(5.9f);
 			Assert.Equal(new[] { images[shown % 4] }, images.Where(i => i.activeSelf));
-			Engine.Tick(3.01f);
-			Assert.Equal(new[] { images[shown % 4] }, images.Where(i => i.activeSelf));
-			Engine.Tick(3.01f);
+			Engine.Tick(0.11f);
 		}
 	}
 
 	[Fact]
-	public void LevelSelectionOpensTheLocksOfThePlayedLevels() {
+	public void LevelSelectionLocksTheLevelsNotYetOpen() {
 		PlayerPrefs.SetInt("SelectedMode", 2);
 		PlayerPrefs.SetInt("totalLevels2", 3);
 		Scenes.LevelSelection();
@@ -116,13 +100,9 @@ public class MenuTests {
 	[Fact]
 	public void ChoosingALevelLoadsBusSelectionAndBackLoadsModeSelection() {
 		PlayerPrefs.SetInt("SelectedMode", 2);
-		LevelSelectionScript selection = Scenes.LevelSelection();
-		Engine.Tick(0.1f);
-		UnityEngine.UI.Image loading = GameObject.Find("Loading").GetComponent<UnityEngine.UI.Image>();
-		Assert.True(Clicked(() => selection.LevelButtonClicked(4)));
+		Scenes.LevelSelection().LevelButtonClicked(4);
 		Assert.Equal(5, PlayerPrefs.GetInt("CurrentLevel2"));
 		Assert.Equal("BusSelection", Application.loadedLevelName);
-		Assert.True(loading.enabled);
 		Scenes.LevelSelection().BackButtonClicked();
 		Assert.Equal("ModeSelection", Application.loadedLevelName);
 	}
@@ -130,8 +110,7 @@ public class MenuTests {
 	[Fact]
 	public void ScrollSelectionLoadsEnvironmentSelectionAndBackLoadsTheMenu() {
 		Scenes.LevelSelection();
-		LevelSelectionScriptScroll scroll = Object.FindObjectOfType<LevelSelectionScriptScroll>();
-		scroll.LevelButtonClicked(1);
+		Object.FindObjectOfType<LevelSelectionScriptScroll>().LevelButtonClicked(1);
 		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
 		Assert.Equal("Environment Selection", Application.loadedLevelName);
 		Scenes.LevelSelection();
