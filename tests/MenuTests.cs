@@ -100,8 +100,10 @@ public class MenuTests {
 	[Fact]
 	public void ChoosingALevelLoadsBusSelectionAndBackLoadsModeSelection() {
 		PlayerPrefs.SetInt("SelectedMode", 2);
-		Scenes.LevelSelection().LevelButtonClicked(4);
-		Assert.Equal(5, PlayerPrefs.GetInt("CurrentLevel2"));
+		LevelSelectionScript selection = Scenes.LevelSelection();
+		Behaviour loading = GameObject.Find("Loading").GetComponent<UnityEngine.UI.Image>();
+		selection.LevelButtonClicked(4);
+		Assert.True(loading.enabled && PlayerPrefs.GetInt("CurrentLevel2") == 5);
 		Assert.Equal("BusSelection", Application.loadedLevelName);
 		Scenes.LevelSelection().BackButtonClicked();
 		Assert.Equal("ModeSelection", Application.loadedLevelName);
