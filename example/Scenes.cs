@@ -60,7 +60,8 @@ public static class Scenes {
 		player.tag = "Player";
 		player.AddComponent<VehicleNitro>();
 		player.AddComponent<VehicleStandardInput>();
-		Add<VehicleCameraController>("MainCamera").target = player.transform;
+		GameObject camera = Add("MainCamera");
+		camera.AddComponent<VehicleCameraController>().target = player.transform;
 
 		GameplayScript game = Add<GameplayScript>("GameplayManager");
 		game.LevelTime = levelTime;
@@ -80,7 +81,7 @@ public static class Scenes {
 		final.transform.position = new Vector3(50, 0, 80);
 		final.transform.rotation = new Quaternion(0, 0.7071068f, 0, 0.7071068f);
 		final.Buses = new GameObject[4];
-		final.MainCamera = GameObject.Find("MainCamera");
+		final.MainCamera = camera;
 		final.ParkingCamera = Add("ParkingCamera", null, false);
 		final.parkingImage = Add<Image>("ParkingImage", null, false);
 		final.parkingImage.fillAmount = 0;
@@ -100,11 +101,10 @@ public static class Scenes {
 	public static ExitCarScript ExitCar() {
 		Level();
 		ExitCarScript exit = Add<ExitCarScript>("ExitCar");
-		exit.playerPos1 = Add("PlayerPos1").transform;
-		exit.playerPos2 = Add("PlayerPos2").transform;
-		exit.playerPos3 = Add("PlayerPos3").transform;
-		exit.playerPos4 = Add("PlayerPos4").transform;
-		for (int i = 1; i <= 4; i++) GameObject.Find("PlayerPos" + i).transform.position = new Vector3(i * 4 + 2, 0, 0);
+		exit.playerPos1 = DriverPosition(1);
+		exit.playerPos2 = DriverPosition(2);
+		exit.playerPos3 = DriverPosition(3);
+		exit.playerPos4 = DriverPosition(4);
 		exit.player = Add<Collider>("Driver", null, false).gameObject;
 		exit.player.tag = "Player";
 		exit.playerCom = exit.player;
@@ -126,6 +126,13 @@ public static class Scenes {
 		exit.DanceDialog = Add("DanceDialog", null, false);
 		Add<ChallanPositionScript>("ChallanPosition").DialougeBox = Add("ChallanDialog", null, false);
 		return exit;
+	}
+
+	// beside bus i
+	static Transform DriverPosition(int i) {
+		Transform position = Add("PlayerPos" + i).transform;
+		position.position = new Vector3(i * 4 + 2, 0, 0);
+		return position;
 	}
 
 	// the nitro flame and the police car's lights
