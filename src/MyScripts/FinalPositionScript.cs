@@ -62,13 +62,13 @@ public class FinalPositionScript : MonoBehaviour {
 		characters.transform.GetChild (0).GetComponent<Animator> ().SetBool ("walk", true);
 	}
 	void OnTriggerEnter(Collider other){
-		if (other.GetComponent<Collider> ().tag.Equals ("Player")) {
+		if (other.tag.Equals ("Player")) {
 			isInParkingPosition = true;
 			parkingImage.gameObject.SetActive(true);
 		}
 	}
 	void OnTriggerExit(Collider other){
-		if(other.GetComponent<Collider>().tag.Equals("Player")){
+		if(other.tag.Equals("Player")){
 			isInParkingPosition=false;
 			parkingImage.fillAmount=0;
 			parkingImage.gameObject.SetActive(false);

@@ -31,7 +31,7 @@ public class GameplayScript : MonoBehaviour {
 	public GameObject pleasewaitimage;
 
 	void Awake () {
-		GameObject a = Instantiate (Resources.Load ("toy game")) as GameObject;
+		Instantiate (Resources.Load ("toy game"));
 	}
 
 	void Start () {
@@ -108,8 +108,7 @@ public class GameplayScript : MonoBehaviour {
 		GameObject.Find ("GPSound").GetComponent<AudioSource> ().Stop ();
 		GameObject.Find ("LevelCompleteSound").GetComponent<AudioSource> ().Play ();
 		Invoke ("ShowPleaseWaitGameComplete", 1.8f);
-		float t = PlayerPrefs.GetFloat("Time");
-		print (t);
+		print (PlayerPrefs.GetFloat("Time"));
 
 	}
 	void gamecompad(){
