@@ -38,7 +38,7 @@ if (args.Length > 0 && args[0] == "stunt") {
 	GameplayScript game = Begin(Scenes.Level());
 	Collider bus = GameObject.Find("Cars").transform.GetChild(0).GetComponent<Collider>();
 	GameObject.Find("Coin").SendMessage("OnTriggerEnter", bus);
-	Say("coin", CoinsCollectionScript.i + " collected");
+	Say("coin", CoinsCollectionScript.collectedCoins + " collected");
 	FinalPositionScript final = Object.FindObjectOfType<FinalPositionScript>();
 	final.gameObject.SendMessage("OnTriggerEnter", bus);
 	Engine.Tick(0.1f, 5);

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// jobs 11-21: a level, its dialogs, parking, coins and checkpoints
+// a level, its dialogs, parking, coins and checkpoints
 public class GameplayTests {
 	public GameplayTests() {
 		Engine.Reset();
@@ -142,13 +142,13 @@ public class GameplayTests {
 
 	[Fact]
 	public void ACoinCountsOnceForThePlayerAndDisappears() {
-		CoinsCollectionScript.i = 5;
+		CoinsCollectionScript.collectedCoins = 5;
 		Play();
 		GameObject coin = GameObject.Find("Coin");
 		coin.SendMessage("OnTriggerEnter", Bus(1));
-		Assert.Equal(0, CoinsCollectionScript.i);
+		Assert.Equal(0, CoinsCollectionScript.collectedCoins);
 		coin.SendMessage("OnTriggerEnter", Bus(0));
-		Assert.True(CoinsCollectionScript.i == 1 && GameObject.Find("Coin") == null);
+		Assert.True(CoinsCollectionScript.collectedCoins == 1 && GameObject.Find("Coin") == null);
 	}
 
 	[Theory]

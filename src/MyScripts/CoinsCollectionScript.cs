@@ -1,15 +1,15 @@
 using UnityEngine;
 
 public class CoinsCollectionScript : MonoBehaviour {
-	public static int i; // coins collected in this level
+	public static int collectedCoins; // in this level
 
 	void Start () {
-		i = 0;
+		collectedCoins = 0;
 	}
 
 	void OnTriggerEnter(Collider other){
 		if (other.tag.Equals ("Player")) {
-			i++;
+			collectedCoins++;
 			Destroy (gameObject);
 		}
 	}

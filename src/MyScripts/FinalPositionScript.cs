@@ -43,10 +43,10 @@ public class FinalPositionScript : MonoBehaviour {
 	void ActivateParking(){
 		parkingImage.fillAmount = 0f;
 		isReadyTostartParking = true;
-		foreach(GameObject buss in Buses){
-			buss.transform.position=new Vector3(transform.position.x					,buss.transform.position.y,transform.position.z);
-			buss.transform.rotation=transform.rotation;
-			buss.GetComponent<Rigidbody>().isKinematic=true;
+		foreach(GameObject bus in Buses){
+			bus.transform.position=new Vector3(transform.position.x,bus.transform.position.y,transform.position.z);
+			bus.transform.rotation=transform.rotation;
+			bus.GetComponent<Rigidbody>().isKinematic=true;
 		}
 	MainCamera.SetActive (false);
 		ParkingCamera.SetActive (true);

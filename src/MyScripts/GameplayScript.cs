@@ -96,8 +96,8 @@ public class GameplayScript : MonoBehaviour {
 		int totalLevels = PlayerPrefs.GetInt ("totalLevels"+selectedMode, 1);
 		int currentLevel = PlayerPrefs.GetInt ("CurrentLevel"+selectedMode, 1);
 		int coins=PlayerPrefs.GetInt("coins");
-		coins+=CoinsCollectionScript.i;
-		RewardText.text=CoinsCollectionScript.i.ToString();
+		coins+=CoinsCollectionScript.collectedCoins;
+		RewardText.text=CoinsCollectionScript.collectedCoins.ToString();
 		PlayerPrefs.SetInt("coins",coins);
 		if (currentLevel == totalLevels) {
 			totalLevels++;

@@ -15,11 +15,11 @@ public class LevelSelectionScript : MonoBehaviour {
 		int totalLevels = PlayerPrefs.GetInt ("totalLevels" + selectedMode, 1);
 		selectedLevel=totalLevels-1;
 		PlayerPrefs.SetInt("CurrentLevel"+selectedMode,selectedLevel+1);
-		GameObject l = GameObject.Find("Locks");
-		for(int i=0; i<10; i++){
-			locks[i] = l.transform.GetChild(i).gameObject;
+		GameObject locksParent = GameObject.Find("Locks");
+		for(int i=0; i<locks.Length; i++){
+			locks[i] = locksParent.transform.GetChild(i).gameObject;
 		}
-		for(int i=0; i<10; i++){
+		for(int i=0; i<locks.Length; i++){
 			locks[i].SetActive(true);
 		}
 		for(int i=0; i<totalLevels && i<locks.Length; i++){

@@ -24,9 +24,9 @@ public class ObjectiveDialogScript : MonoBehaviour {
 		int selectedMode = PlayerPrefs.GetInt ("SelectedMode");
 		if (selectedMode == 1) {
 			print ("heelooooo");
-			StuntFailScript[] checkpoint=FindObjectsOfType<StuntFailScript>();
-			foreach(StuntFailScript cp in  checkpoint){
-				Destroy(cp);
+			StuntFailScript[] checkpoints=FindObjectsOfType<StuntFailScript>();
+			foreach(StuntFailScript checkpoint in checkpoints){
+				Destroy(checkpoint);
 			}
 		}
 		
