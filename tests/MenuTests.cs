@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// jobs 1-10: main menu and level selection
+// main menu and level selection
 public class MenuTests {
 	public MenuTests() { Engine.Reset(); }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// jobs 22-24: the exit-car scene
+// the exit-car scene
 public class StuntTests {
 	readonly ExitCarScript exit;
 
@@ -70,7 +70,7 @@ public class StuntTests {
 	}
 }
 
-// jobs 25-26: the effects, sampled once a frame
+// the effects, sampled once a frame
 public class EffectsTests {
 	public EffectsTests() {
 		Engine.Reset();
